@@ -147,7 +147,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void Destroy(GameObject gone) => doomed.Add(gone);
+        internal static void Destroy(GameObject gone)
+        {
+            if (gone != null)
+                doomed.Add(gone);
+        }
 
         static void Remove(GameObject gone)
         {

@@ -36,6 +36,8 @@ namespace UnityEngine.InputSystem
 
         public InputActionMap FindActionMap(string nameOrId) => maps.Find(map => map.name == nameOrId);
 
+        public InputAction FindAction(string actionNameOrId) => maps.Select(map => map.FindAction(actionNameOrId)).FirstOrDefault(action => action != null);
+
         // A key going down starts each bound action of an enabled map; PlayerInput hears of it.
         internal static void KeyDown(string key)
         {
