@@ -143,8 +143,7 @@ public class GameplayManager : MonoBehaviour
         {
             playerControl.Setup(map_player2Ball);
         }
-        // Looks on the manager's own children, not on the spawned sphere.
-        GetComponentInChildren<SwapMaterial>().SetPlayerColor(playerIndex);
+        activeSphere.GetComponentInChildren<SwapMaterial>().SetPlayerColor(playerIndex);
         SetPlayerCamera(activeSphere, playerIndex);
     }
 

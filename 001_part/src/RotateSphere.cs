@@ -15,6 +15,7 @@ public class RotateSphere : MonoBehaviour
     void Start()
     {
         objectInput = GetComponent<PlayerInput>();
+        rotateAction = objectInput.actions.FindAction("Rotate");
     }
 
     // Update is called once per frame
@@ -24,7 +25,6 @@ public class RotateSphere : MonoBehaviour
     }
 
     private void RotateAction(){
-        // rotateAction is never assigned in this class, so this read needs it set first.
         Vector2 readValue = rotateAction.ReadValue<Vector2>();
         // buff 0.2 turns input x of 5 into 1 degree per frame.
         transform.Rotate(0, readValue.x * buff, 0);

@@ -58,9 +58,8 @@ public class Trap_Base : MonoBehaviour
     protected virtual IEnumerator InBetweemPause()
     {
         float timer = 0;
-        // The pause waits reloadTime, not pauseTime, so one cycle lasts execution + 2 x reload
-        // (0.5 + 2 + 2 by default).
-        while (timer < reloadTime)
+        // One cycle lasts execution + pause + reload (0.5 + 0.5 + 2 by default).
+        while (timer < pauseTime)
         {
             timer += Time.deltaTime / Time.timeScale;
             yield return null;

@@ -90,7 +90,7 @@ public class UI_BasicAnimationMove : MonoBehaviour
             else if (index == 0)
                 rect.localPosition = Vector3.LerpUnclamped(endPoint, relative, animation1.Evaluate(timerX / chosenTime));
             else if (index == 2)
-                rect.localPosition = Vector3.LerpUnclamped(relative, endPoint, animation1.Evaluate(chosenTime - timerX / chosenTime));
+                rect.localPosition = Vector3.LerpUnclamped(relative, endPoint, animation1.Evaluate(1 - timerX / chosenTime));
             else
                 rect.localPosition = Vector3.LerpUnclamped(relative, endPoint, animation1.Evaluate(timerX / chosenTime));
             yield return null;

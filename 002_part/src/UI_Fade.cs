@@ -55,9 +55,8 @@ public class UI_Fade : MonoBehaviour
         int actIndex = SceneManager.GetActiveScene().buildIndex;
         actIndex = actIndex + 1;
         Debug.Log(actIndex + " : " + SceneManager.sceneCountInBuildSettings);
-        // Wraps to 0 when the next index is the last build scene or beyond, so the final scene in
-        // the build list is never reached this way.
-        if ((actIndex + 1) >= SceneManager.sceneCountInBuildSettings)
+        // Wraps to 0 when the next index is past the last build scene.
+        if ((actIndex + 1) > SceneManager.sceneCountInBuildSettings)
             actIndex = 0;
         StartCoroutine(fadeOutToIndex(actIndex));
     }
