@@ -54,10 +54,10 @@ namespace UnityEngine.InputSystem
 
     public class InputActionMap
     {
-        public string name;
+        internal string name;
         internal readonly List<InputAction> actions = new List<InputAction>();
 
-        public bool enabled { get; private set; }
+        internal bool enabled { get; private set; }
         public void Enable() => enabled = true;
         public void Disable() => enabled = false;
 
@@ -66,7 +66,7 @@ namespace UnityEngine.InputSystem
 
     public class InputAction
     {
-        public string name;
+        internal string name;
         internal InputActionMap map;
         internal readonly List<(string part, string key)> bindings = new List<(string part, string key)>();
 

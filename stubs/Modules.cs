@@ -62,8 +62,11 @@ namespace UnityEngine.Video
     {
         // The clip's length in seconds, set by the host.
         public double length;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+
+        // Nothing is shown on a console host.
+        public void Play()
+        {
+        }
     }
 }
 

@@ -47,7 +47,7 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public bool activeSelf { get; internal set; } = true;
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
@@ -68,7 +68,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component component = Attach((Component)Activator.CreateInstance(type));
             if (component is MonoBehaviour behaviour)
@@ -97,7 +97,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
     }
 
     public class Transform : Component
@@ -107,7 +106,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -231,17 +230,17 @@ namespace UnityEngine
 
     public enum ForceMode { Force, Impulse }
 
+    // Mass 1, no drag, no collision detection: the host reports contacts.
     public class Rigidbody : Component
     {
         static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public float mass = 1;
         internal Vector3 velocity;
         Vector3 force;
 
         public void AddForce(Vector3 added, ForceMode mode = ForceMode.Force)
         {
             if (mode == ForceMode.Impulse)
-                velocity += added / mass;
+                velocity += added;
             else
                 force += added;
         }
@@ -250,7 +249,7 @@ namespace UnityEngine
 
         internal void Step(bool onFloor)
         {
-            velocity += (gravity + force / mass) * Host.FrameTime;
+            velocity += (gravity + force) * Host.FrameTime;
             force = Vector3.zero;
             if (onFloor && velocity.y < 0)
                 velocity.y = 0;
