@@ -10,8 +10,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class MatchScene
 {
-    public GameplayManager manager;
-    public Trap_Base[] traps;
     public GameObject floor, pauseMenu, endMenu;
     public TextMeshProUGUI countdown, clockText, scoreP1, scoreP2, bestP1, bestP2, endText;
     public ScoreData player1Data, player2Data;
@@ -26,7 +24,7 @@ public class MatchScene
         scene.floor = Make("Floor", null, Vector3.zero, "Floor");
         Trapdoor_Reverse paddle = Door<Trapdoor_Reverse>("Paddle", 20);
         Host.Fill(paddle, "collisionTracker", Host.Find("PaddleFloor").AddComponent<CollisionTracker>());
-        scene.traps = new Trap_Base[] { Door<Trapdoor>("Trapdoor", 10), paddle, Trap<DropBox>("DropBox", 30), Trap<TrapTurret>("Turret", 40) };
+        Trap_Base[] traps = new Trap_Base[] { Door<Trapdoor>("Trapdoor", 10), paddle, Trap<DropBox>("DropBox", 30), Trap<TrapTurret>("Turret", 40) };
         Make("Finish", null, new Vector3(0, 0, 50)).AddComponent<EndgameTrigger>();
         Make("Course").AddComponent<NoScoreTrigger>();
         Make("BouncePadHigh", null, new Vector3(5, 0, 10), "BouncePadHigh");
@@ -49,9 +47,9 @@ public class MatchScene
         scene.player1Data = ScriptableObject.CreateInstance<ScoreData>();
         scene.player2Data = ScriptableObject.CreateInstance<ScoreData>();
 
-        scene.manager = Host.Fill(Make("GameplayManager").AddComponent<GameplayManager>(),
+        Host.Fill(Make("GameplayManager").AddComponent<GameplayManager>(),
             "spherePrefab", BallPrefab(controls), "trapperPrefab", TrapperPrefab(), "spawnLocation", spawn,
-            "trapList", scene.traps, "clock", clock, "countdown", scene.countdown,
+            "trapList", traps, "clock", clock, "countdown", scene.countdown,
             "ScoreDisplayP1", scene.scoreP1, "ScoreDisplayP2", scene.scoreP2, "BestTimeP1", scene.bestP1, "BestTimeP2", scene.bestP2,
             "endMenu", scene.endMenu, "endScreenText", scene.endText, "inputActionAsset", controls,
             "player1Data", scene.player1Data, "player2Data", scene.player2Data);
