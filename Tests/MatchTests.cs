@@ -4,7 +4,7 @@ using Xunit;
 
 // The match jobs, on the scene that example/ builds, driven by frames, keys, contacts and crossings.
 // Player 1 starts with the ball (W A S D, Q/E, Space); player 2 traps (Enter, right Shift, comma/period).
-public class MatchTests
+public class MatchTests : IDisposable
 {
     readonly MatchScene scene = MatchScene.Build();
 
@@ -13,6 +13,8 @@ public class MatchTests
         Host.Frame();
         Host.Touch(Ball, scene.floor);
     }
+
+    public void Dispose() => Time.timeScale = 1;
 
     static GameObject Ball => Host.Find("Ball");
     static Vector3 At(string name) => Host.Find(name).transform.position;
@@ -58,6 +60,7 @@ public class MatchTests
         Assert.Equal(new Rect(0.5f, 0, 0.5f, 1), View("TrapCamera"));
         Assert.Equal(("0", "0"), (scene.scoreP1.text, scene.scoreP2.text));
         Assert.Equal("3", scene.countdown.text);
+        Time.timeScale = 0;
         Host.Frames(60);
         Assert.Equal("2", scene.countdown.text);
         Host.Frames(60);
@@ -151,6 +154,7 @@ public class MatchTests
     {
         ToGo();
         GameObject floor = Host.Find("TrapdoorFloor"), pivot = Host.Find("TrapdoorPivot");
+        Time.timeScale = 0;
         Key("rightShift");
         Host.Frames(30);
         Assert.Equal(Quaternion.Euler(-90, 0, 0).x, pivot.transform.rotation.x, 3);
@@ -160,6 +164,7 @@ public class MatchTests
         Assert.Equal("Floor", floor.tag);
         Assert.Equal(0, pivot.transform.rotation.x, 3);
 
+        Time.timeScale = 1;
         Host.Touch(Ball, Host.Find("PaddleFloor"));
         float height = Ball.transform.position.y;
         Key("enter");

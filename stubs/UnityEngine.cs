@@ -270,7 +270,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime => Host.FrameTime;
+        public static float deltaTime => Host.FrameTime * timeScale;
+        public static float unscaledDeltaTime => Host.FrameTime;
     }
 
     public enum KeyCode { Escape }

@@ -320,9 +320,8 @@ public class GameplayManager : MonoBehaviour
 
             while (timer <= 2)
             {
-                // Dividing by timeScale keeps the countdown at real speed when time is scaled; a
-                // timeScale of 0 breaks this.
-                timer += Time.deltaTime / Time.timeScale;
+                // Unscaled time keeps the countdown at real speed when time is scaled or paused.
+                timer += Time.unscaledDeltaTime;
                 yield return null;
             }
         }
@@ -332,7 +331,7 @@ public class GameplayManager : MonoBehaviour
 
         while (timer >= 0)
         {
-            timer -= Time.deltaTime / Time.timeScale;
+            timer -= Time.unscaledDeltaTime;
 
             if (Math.Ceiling(timer) != 0)
             {
@@ -355,7 +354,7 @@ public class GameplayManager : MonoBehaviour
         float timerMax = 1.2f;
         while (timer <= timerMax)
         {
-            timer += Time.deltaTime / Time.timeScale;
+            timer += Time.unscaledDeltaTime;
 
             // Alpha falls from 1 to 0 as timer runs to 1.2, going slightly negative on the last
             // frame.

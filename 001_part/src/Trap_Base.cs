@@ -42,7 +42,7 @@ public class Trap_Base : MonoBehaviour
         float timerOffset;
         while (timer < executionTime)
         {
-            timer += Time.deltaTime / Time.timeScale;
+            timer += Time.unscaledDeltaTime;
             // Runs from 0 to just above 1, so the curve must cover the range past its end.
             timerOffset = timer / executionTime;
             ExecuteAnimation(executionCurve.Evaluate(timerOffset));
@@ -61,7 +61,7 @@ public class Trap_Base : MonoBehaviour
         // One cycle lasts execution + pause + reload (0.5 + 0.5 + 2 by default).
         while (timer < pauseTime)
         {
-            timer += Time.deltaTime / Time.timeScale;
+            timer += Time.unscaledDeltaTime;
             yield return null;
         }
         StartCoroutine(ReloadTrap());
@@ -73,7 +73,7 @@ public class Trap_Base : MonoBehaviour
         float timerOffset;
         while (timer < reloadTime)
         {
-            timer += Time.deltaTime / Time.timeScale;
+            timer += Time.unscaledDeltaTime;
             timerOffset = timer / reloadTime;
             ReloadAnimation(reloadCurve.Evaluate(timerOffset));
             yield return null;
