@@ -170,7 +170,7 @@ public class MatchTests : IDisposable
         Key("enter");
         Key("rightShift");
         Host.Frames(5);
-        Assert.True(Ball.transform.position.y > height + 10);
+        Assert.InRange(Ball.transform.position.y, height + 10, height + 20);
 
         Key("enter");
         Assert.Contains("Trapdoor", MenuTests.Printed(() => Key("rightShift")));

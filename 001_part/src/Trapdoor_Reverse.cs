@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,16 +12,24 @@ public class Trapdoor_Reverse : Trapdoor
 
     [SerializeField] private float paddleForce = 200.0f;
     [SerializeField] private CollisionTracker collisionTracker;
+    private HashSet<GameObject> launchedObjects = new HashSet<GameObject>();
 
     protected override void ExecuteAnimation(float curveValue)
     {
         base.ExecuteAnimation(curveValue);
 
-        // Adds an impulse every frame of the swing, so the total launch depends on frame rate.
+        // Each touching object gets one impulse per swing, whatever the frame rate.
         foreach(GameObject gameObject in collisionTracker.GetCurrentCollisions()){
+            if (!launchedObjects.Add(gameObject))
+                continue;
             Debug.Log(gameObject);
             // Every tracked object needs a Rigidbody in its children or this throws.
             gameObject.GetComponentInChildren<Rigidbody>().AddForce(0, paddleForce, 0, ForceMode.Impulse);
         }
+    }
+
+    protected override void ExecutionComplete()
+    {
+        launchedObjects.Clear();
     }
 }
