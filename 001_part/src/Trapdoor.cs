@@ -15,8 +15,7 @@ public class Trapdoor : Trap_Base
     // Start is called before the first frame update
     void Start()
     {
-        // The start uses this object's rotation while the animation turns the pivot.
-        startQuat = transform.rotation;
+        startQuat = pivot.transform.rotation;
         endQuat = Quaternion.Euler(endRotation);
     }
 

@@ -23,8 +23,8 @@ public class GameClock : MonoBehaviour
 
     public void StartTimer()
     {
-        // Restarting always counts from zero; calling StartTimer twice runs two coroutines that
-        // both add to timer.
+        // Restarting always counts from zero and ends a timer still running.
+        StopAllCoroutines();
         ResetTimer();
         timercoru = runTimer();
         StartCoroutine(timercoru);
