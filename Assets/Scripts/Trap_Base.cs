@@ -50,12 +50,12 @@ public class Trap_Base : MonoBehaviour
         }
 
         ExecutionComplete();
-        StartCoroutine(InBetweemPause());
+        StartCoroutine(InBetweenPause());
     }
 
     protected virtual void ExecutionComplete(){}
 
-    protected virtual IEnumerator InBetweemPause()
+    protected virtual IEnumerator InBetweenPause()
     {
         float timer = 0;
         // One cycle lasts execution + pause + reload (0.5 + 0.5 + 2 by default).
