@@ -23,7 +23,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCountInBuildSettings => buildList.Length;
-        public static int sceneCount => 1;
 
         public static Scene GetActiveScene() => new Scene { name = buildList[activeIndex], buildIndex = activeIndex };
 

@@ -20,10 +20,9 @@ public class CameraFollow : MonoBehaviour
         Vector3 finalPosition;
         if (!snapThisFrame)
         {
-            Vector3 destination = cameraDestination.transform.position;;          
             // With damping 1 at 60 fps the camera covers about 1/60 of the remaining gap each
             // frame, so it only nears the target over time.
-            finalPosition = Vector3.Lerp(transform.position, destination, Time.deltaTime * damping);
+            finalPosition = Vector3.Lerp(transform.position, cameraDestination.transform.position, Time.deltaTime * damping);
         }
         else
         {

@@ -35,15 +35,13 @@ public class Trapdoor : Trap_Base
 
     protected override void ExecuteAnimation(float curveValue)
      {
-        Quaternion interQuat = Quaternion.Lerp(startQuat, endQuat, curveValue);
-        pivot.transform.rotation = interQuat;
+        pivot.transform.rotation = Quaternion.Lerp(startQuat, endQuat, curveValue);
     }
 
 
     protected override void ReloadAnimation(float curveValue)
     {
-        Quaternion interQuat = Quaternion.Lerp(endQuat, startQuat, curveValue);
-        pivot.transform.rotation = interQuat;
+        pivot.transform.rotation = Quaternion.Lerp(endQuat, startQuat, curveValue);
     }
 
 }

@@ -17,9 +17,6 @@ public class UI_Functions : MonoBehaviour
     }
     public void loadNextScene()
     {
-        int actIndex = SceneManager.GetActiveScene().buildIndex;
-        actIndex = actIndex + 1;
-        int sceneCount = SceneManager.sceneCount;
         // Loads buildIndex + 1 with no wrap; on the last scene in the build list this index does
         // not exist.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
