@@ -11,16 +11,10 @@ public class CollisionTracker : MonoBehaviour
     private void OnCollisionEnter(Collision other) {
         // Each contact is added again, so an object can appear more than once.
         currentCollisions.Add(other.gameObject);
-
-        foreach(GameObject gameObject in currentCollisions){
-        }
     }
 
     private void OnCollisionExit(Collision other) {
         currentCollisions.Remove(other.gameObject);
-
-        foreach(GameObject gameObject in currentCollisions){
-        }
     }
 
     public List<GameObject> GetCurrentCollisions(){

@@ -15,7 +15,7 @@ public class GameClock : MonoBehaviour
         while (true)
         {
             // Uses scaled deltaTime, so the clock stops while Time.timeScale is 0.
-            timer = timer + UnityEngine.Time.deltaTime;
+            timer = timer + Time.deltaTime;
             timertext.text = timer.ToString("0.00");
             yield return null;
         }
